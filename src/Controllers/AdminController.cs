@@ -1,0 +1,344 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using MvcApplication2.Models;
+
+namespace MvcApplication2.Controllers
+{
+    public class AdminController : Controller
+    {
+        IAdminRepositry ad;
+
+        public AdminController(IAdminRepositry ar) // controller contructor injunction
+        {
+            ad = ar;
+        }
+
+       
+
+        //
+        // GET: /Admin/
+        public ActionResult index()
+        {
+            return View();
+        }
+
+        //product
+        //
+        // GET: /Admin/add
+        public ActionResult add_product()
+        {
+            return View();
+        }
+
+        //
+        // GET: /Admin/update
+
+        public ActionResult update()
+        {
+            List<product> p = ad.update();
+           
+            return View(p);
+        }
+
+
+        //
+        // GET: /Admin/update_product
+        public ActionResult update_product(string pId)
+        {
+            int id = int.Parse(pId);
+            product P = ad.update_product(id);            
+            return View(P);
+        }
+
+        //
+        // GET: /Admin/Edit
+        public ActionResult edit(product p)
+        {
+
+            int productid = p.pId;
+            var entity = new laptopstoreEntities();
+            var item = entity.products.First(it => it.pId == productid);
+            p.image = item.image;
+            
+            ad.Edit(p);
+            
+            return View("Index");
+        }
+
+
+        //
+        // GET: /Admin/delete_product
+        public ActionResult dalete_product()
+        {
+            return View();
+        }
+
+
+
+        //
+        // GET: /Admin/delete_product1
+
+        public ActionResult dalete_product1(string pId)
+        {
+            int id = int.Parse(pId);
+
+            try
+            {
+                
+                ad.delete_product(id);
+            }
+            catch (Exception e)
+            {
+                return RedirectToAction("index");                
+            }
+            
+            return View();
+        }
+
+        //sign up
+
+        public ActionResult Signup()
+        {
+            return View();
+        }
+
+        //
+        // Update: /Admin/signup1
+
+        public ActionResult signup1(login l)
+        {
+
+            try
+            {
+                bool result = ad.signup(l);
+                
+                if (result==true)
+                {
+                    return RedirectToAction("Signup");
+                }
+                else
+                {
+                    return RedirectToAction("index");
+                }
+
+            }
+            catch (Exception e)
+            {
+                
+                
+            }
+            return RedirectToAction("index");
+            
+
+
+        }
+
+        //
+        // POST: /Admin/add
+
+        [HttpPost]
+        public ActionResult add(product p)
+        {
+            List<string> list = new List<string>();
+            try 
+	        {
+                
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+
+                    HttpPostedFileBase file = Request.Files[i];
+                    file.SaveAs(Server.MapPath("~/images/" + file.FileName));
+                    list.Add(file.FileName);
+                    
+
+                    p.image = file.FileName;
+                }
+                p.status = "available";
+                p.rating = 0;
+                p.ratecount = 0;
+                ad.Add(p);
+            }
+            catch (Exception e)
+            {
+                return RedirectToAction("index");
+	        }
+            return RedirectToAction("index");
+             
+        }
+
+
+        //
+        // GET: /Admin/Category
+        public ActionResult category1()
+        {            
+            return View();
+        }
+
+        //
+        // GET: /Admin/add_category
+
+        public ActionResult add_category(category c)
+        {
+            try 
+	        {
+                ad.Add_category(c);
+	        }
+	        catch (Exception e)
+	        {	
+		        
+                return RedirectToAction("index");
+	        } 
+            return RedirectToAction("index");
+        }
+
+
+        //
+        // GET: /Admin/delete_cat_form
+
+        public ActionResult delete_cat()
+        {
+            return View();
+        }
+
+
+        //
+        // GET: /Admin/delete_cat
+
+        public ActionResult delete_category(string catId)
+        {
+            int id = int.Parse(catId);
+            category c = new category();
+            try 
+	        {	        
+                  ad.Delete_category(id);
+	        }
+	        catch (Exception e)
+	        {
+		       return RedirectToAction("index");
+	        }
+            return RedirectToAction("index");
+        }
+
+
+        //
+        // GET: /Admin/update_cateory
+
+        public ActionResult u_category()
+        {
+            List<category> c1= ad.Update_category();
+            
+            
+            return View(c1);
+        }
+
+
+        //
+        // GET: /Admin/u_category1
+        public ActionResult U_category1(string catId)
+        {
+            int id = int.Parse(catId);
+            category c = new category();
+            try
+            {
+                c = ad.Update_caetgory1(id);
+            }
+            catch (Exception e)
+            {
+                return RedirectToAction("index");
+            }
+            return View(c);
+            
+        }
+
+        //
+        // GET: /Admin/u_category2
+
+        public ActionResult u_category2(category c)
+        {
+            ad.Update_category2(c);
+            return View("Index");
+        }
+
+        //
+        // GET: /Admin/v_category
+
+        public ActionResult v_category()
+        {
+            List<category> cat=new List<category>();
+            try
+            {
+                cat = ad.View_category();
+            }
+            catch (Exception e)
+            {
+                return RedirectToAction("index");
+                
+            }
+            return View(cat);
+        }
+
+        //
+        // GET: /Admin/New order
+
+        public ActionResult Neworders()
+        {
+
+            laptopstoreEntities db = new laptopstoreEntities();
+            var first3 = from x in db.orders
+                         where x.date ==DateTime.Today
+                         select x;
+
+            
+            foreach (var o1 in first3)
+            {
+                var first2 = from x in db.logins
+                             where x.Id == o1.cid
+                             select x;
+                ViewBag.customer_name = first2.ToList();
+                
+            }
+
+
+            return View(first3.ToList());
+        }
+
+        //
+        // GET: /Admin/New Comments
+
+        public ActionResult Newcomments()
+        {
+            List<contact> cc = ad.Newcomments();
+            return View(cc.ToList());
+        }
+        public ActionResult Profile1()
+        {
+            login l=new login();
+            
+            try
+            {
+                var db = new laptopstoreEntities();
+                int admin_id=(int)Session["Admin_Id"];
+                
+                l = db.logins.First(x => x.Id == admin_id);
+                
+
+            }
+            catch (Exception e)
+            {
+                return View("index");
+            }
+            return View(l);
+        }
+        public ActionResult Logout()
+        {
+            Session["admin_status"] = "logout";
+            Session["Admin_name"] = null;
+            Session["Admin_Id"] = null;
+            return RedirectToAction("index", "Laptop");
+        }
+        
+    }
+}
