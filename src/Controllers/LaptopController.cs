@@ -41,7 +41,7 @@ namespace MvcApplication2.Controllers
             query = laptopDB.products.First(x => x.name == productName);
             query.ratecount = query.ratecount + 1;
             query.rating = query.rating + r;
-            laptopDB.Entry(query).State = System.Data.EntityState.Modified;
+            laptopDB.Entry(query).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             laptopDB.SaveChanges();
             return View();
         }

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="MvcApplication2.MvcApplication" Language="C#" %>
