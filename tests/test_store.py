@@ -55,8 +55,92 @@ def added_category_shows_in_front_page_menu():
 
 
 @test
-def about_opens():
-    assert "About" in Browser().get("/Home/about")[1]
+def store_pages_open():
+    for page, text in [("Index", "Laptop store"), ("index", "Laptop store"), ("about", "About"), ("polices", "Policies"), ("products", "Products")]:
+        assert text in Browser().get("/Home/" + page)[1], page
+
+
+@test
+def added_product_shows_in_its_category_with_image():
+    assert add_product("HP15", "Hp", "500", "hp15.png")[0] == "/Admin"
+    add_product("XPS13", "Dell", "900", "xps13.png")
+    assert "get_record1?name=XPS13" in Browser().get("/Laptop/index1", category_name="Dell")[1]
+    page = Browser().get("/Laptop/get_record1", name="XPS13")[1]
+    assert '<img src="/images/xps13.png"' in page and "XPS13 spec" in page and "Rating: 0" in page, page
+    assert Browser().get("/images/xps13.png")[1] == "png XPS13"
+
+
+@test
+def front_pages_list_their_products():
+    for path in ["/Laptop/index", "/Laptop/hp"]:
+        page = Browser().get(path)[1]
+        assert "HP15" in page and "XPS13" not in page, page
+    page = Browser().get("/Laptop/dell")[1]
+    assert "XPS13" in page and "HP15" not in page, page
+    for path in ["/Laptop/acer", "/Laptop/master"]:
+        assert "category_name=Dell" in Browser().get(path)[1], path
+
+
+@test
+def get_record_shows_the_values_passed():
+    page = Browser().get("/Laptop/get_record", name="HP15", type="ultrabook", gen="8th", price="500")[1]
+    assert "ultrabook 8th 500" in page and "HP15 spec" in page, page
+
+
+@test
+def rating_adds_to_product():
+    user = Browser()
+    user.get("/Laptop/get_record1", name="HP15")
+    assert "Thank you" in user.get("/Laptop/Rating", rating="4")[1]
+    assert "Rating: 4" in user.get("/Laptop/get_record1", name="HP15")[1]
+
+
+@test
+def customer_signup_login_and_wrong_password():
+    user = Browser()
+    user.post("/Home/sign", fname="Ann", lname="ann1", email="ann@x.org", password="pw")
+    assert user.post("/Home/login1", email="ann@x.org", password="bad")[0] == "/Home/login"
+    assert user.post("/Home/login1", email="ann@x.org", password="pw")[0] == "/Order/cart"
+
+
+@test
+def user_name_check():
+    assert Browser().get("/Home/doesUserNameExist", lname="ann1")[1] == "false"
+    assert Browser().get("/Home/doesUserNameExist", lname="free")[1] == "true"
+
+
+@test
+def login_after_product_page_orders_it():
+    user = Browser()
+    user.get("/Laptop/get_record1", name="XPS13")
+    path, page = user.post("/Home/login1", email="ann@x.org", password="pw")
+    assert path == "/Order/cart" and "XPS13 1 900 pending" in page, page
+
+
+@test
+def login_signup_and_logout():
+    user = Browser()
+    assert "/Home/Signup" in user.get("/Home/Login_Signup")[1]
+    user.post("/Home/login1", email="ann@x.org", password="pw")
+    assert user.get("/Home/Login_Signup")[0] == "/Order/cart"
+    assert user.get("/Home/logout")[0] == "/"
+    path, page = user.get("/Home/Login_Signup")
+    assert path == "/Home/Login_Signup" and "category_name=Hp" in page, page
+
+
+@test
+def search_lists_matches_or_search1():
+    assert "get_record1?name=XPS13" in Browser().get("/Home/search", search="XP", sel="name")[1]
+    page = Browser().get("/Home/search", search="Del", sel="category")[1]
+    assert "XPS13" in page and "HP15" not in page, page
+    assert Browser().get("/Home/search", search="zzz", sel="name")[0] == "/Home/search1"
+
+
+@test
+def contact_message_reaches_newcomments():
+    assert Browser().post("/Home/contact1", name="Bob", email="b@x.org", phone="123", comments="Great store")[0] == "/"
+    assert "Bob b@x.org 123: Great store" in admin.get("/Admin/Newcomments")[1]
+
 
 
 failed = 0

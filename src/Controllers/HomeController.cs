@@ -85,6 +85,8 @@ namespace MvcApplication2.Controllers
         public ActionResult logout()
         {
             Session["customer_status"] = null;
+            Session["Customer_name"] = null;
+            Session["CID"] = null;
             return RedirectToAction("index", "Laptop");
         }
 
@@ -225,8 +227,8 @@ namespace MvcApplication2.Controllers
         {
             if (ModelState.IsValid)
             {
-                laptop.save(l);
                 l.status = "customer";
+                laptop.save(l);
             }
             return RedirectToAction("index");
             

@@ -54,7 +54,7 @@ namespace MvcApplication2.Controllers
             query = Entity.products.First(x => x.name.Equals(name));
             ViewBag.specs = query.specification;
             Session["laptopname"] = name;
-            Session["Rating"] = query.rating / query.ratecount;
+            Session["Rating"] = query.ratecount == 0 ? 0 : query.rating / query.ratecount;
             TempData["laptopname"] = name;
             TempData.Keep("laptopname");
             return View(query);
