@@ -96,6 +96,53 @@ def rating_adds_to_product():
 
 
 @test
+def product_update_keeps_image():
+    pid = product_id("HP15")
+    assert 'value="500"' in admin.get("/Admin/update_product", pId=pid)[1]
+    admin.post("/Admin/edit", pId=pid, name="HP15", category="Hp", price="550", specification="new spec", status="available", rating="4", ratecount="1")
+    page = Browser().get("/Laptop/get_record1", name="HP15")[1]
+    assert "Hp 550" in page and "new spec" in page and "/images/hp15.png" in page and "Rating: 4" in page, page
+
+
+@test
+def product_delete_and_unknown_id():
+    add_product("Old", "Hp", "100", "old.png")
+    assert "deleted" in admin.get("/Admin/dalete_product1", pId=product_id("Old"))[1]
+    assert "Old" not in admin.get("/Admin/update")[1]
+    assert admin.get("/Admin/dalete_product1", pId="999") == ("/Admin", admin.get("/Admin/index")[1])
+
+
+@test
+def categories_rename_list_and_delete():
+    admin.post("/Admin/add_category", category_name="Acer")
+    cid = admin.get("/Admin/u_category")[1].split('">Acer<')[0].rsplit("catId=", 1)[1]
+    assert 'value="Acer"' in admin.get("/Admin/U_category1", catId=cid)[1]
+    admin.post("/Admin/u_category2", catId=cid, category_name="Acer2")
+    assert cid + " Acer2" in admin.get("/Admin/v_category")[1]
+    admin.get("/Admin/delete_category", catId=cid)
+    assert "Acer" not in admin.get("/Admin/v_category")[1]
+
+
+@test
+def admin_signup_login_profile_and_logout():
+    user = Browser()
+    assert "Admin" in user.get("/Admin/Profile1")[1]
+    user.post("/Admin/signup1", fname="Ada", lname="ada1", email="ada@x.org", password="pw")
+    assert user.post("/Home/login1", email="ada@x.org", password="pw")[0] == "/Admin"
+    assert "Ada ada1 ada@x.org" in user.get("/Admin/Profile1")[1]
+    assert user.get("/Admin/Logout")[0] == "/"
+    assert "ada@x.org" not in user.get("/Admin/Profile1")[1]
+
+
+@test
+def dashboard_links_every_page():
+    page = admin.get("/Admin/index")[1]
+    for action in ["add_product", "update", "dalete_product", "Signup", "category1", "delete_cat", "u_category", "v_category", "Neworders", "Newcomments", "Profile1", "Logout"]:
+        assert '"/Admin/%s"' % action in page, action
+        admin.get("/Admin/" + action)
+
+
+@test
 def customer_signup_login_and_wrong_password():
     user = Browser()
     user.post("/Home/sign", fname="Ann", lname="ann1", email="ann@x.org", password="pw")
@@ -115,6 +162,8 @@ def login_after_product_page_orders_it():
     user.get("/Laptop/get_record1", name="XPS13")
     path, page = user.post("/Home/login1", email="ann@x.org", password="pw")
     assert path == "/Order/cart" and "XPS13 1 900 pending" in page, page
+    page = admin.get("/Admin/Neworders")[1]
+    assert "XPS13 1 900 pending" in page and "Customer: Ann ann1" in page, page
 
 
 @test
