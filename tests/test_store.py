@@ -47,6 +47,16 @@ def product_id(name):
 
 
 @test
+def admin_pages_need_an_admin_but_the_first_may_sign_up():
+    stranger = Browser()
+    assert stranger.post("/Admin/add_category", category_name="Lenovo")[0] == "/Home/login"
+    stranger.post("/Admin/signup1", fname="Root", lname="root1", email="root@x.org", password="pw")
+    assert stranger.post("/Admin/signup1", fname="Eve", lname="eve1", email="eve@x.org", password="pw")[0] == "/Home/login"
+    assert admin.post("/Home/login1", email="root@x.org", password="pw")[0] == "/Admin"
+    assert "Lenovo" not in admin.get("/Admin/v_category")[1]
+
+
+@test
 def added_category_shows_in_front_page_menu():
     admin.get("/Admin/add_category", category_name="Hp")
     admin.post("/Admin/add_category", category_name="Dell")
@@ -126,12 +136,12 @@ def categories_rename_list_and_delete():
 @test
 def admin_signup_login_profile_and_logout():
     user = Browser()
-    assert "Admin" in user.get("/Admin/Profile1")[1]
-    user.post("/Admin/signup1", fname="Ada", lname="ada1", email="ada@x.org", password="pw")
+    assert user.get("/Admin/Profile1")[0] == "/Home/login"
+    admin.post("/Admin/signup1", fname="Ada", lname="ada1", email="ada@x.org", password="pw")
     assert user.post("/Home/login1", email="ada@x.org", password="pw")[0] == "/Admin"
     assert "Ada ada1 ada@x.org" in user.get("/Admin/Profile1")[1]
     assert user.get("/Admin/Logout")[0] == "/"
-    assert "ada@x.org" not in user.get("/Admin/Profile1")[1]
+    assert user.get("/Admin/Profile1")[0] == "/Home/login"
 
 
 @test
@@ -139,7 +149,8 @@ def dashboard_links_every_page():
     page = admin.get("/Admin/index")[1]
     for action in ["add_product", "update", "dalete_product", "Signup", "category1", "delete_cat", "u_category", "v_category", "Neworders", "Newcomments", "Profile1", "Logout"]:
         assert '"/Admin/%s"' % action in page, action
-        admin.get("/Admin/" + action)
+        assert admin.get("/Admin/" + action)[0] != "/Home/login", action
+    admin.post("/Home/login1", email="root@x.org", password="pw")
 
 
 @test

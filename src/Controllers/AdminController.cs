@@ -16,6 +16,14 @@ namespace MvcApplication2.Controllers
             ad = ar;
         }
 
+        // Only a logged-in admin opens the Admin pages; while the store has no admin, the first one may sign up.
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            bool firstAdmin = filterContext.ActionDescriptor.ActionName.ToLower().StartsWith("signup") && !new laptopstoreEntities().logins.Any(x => x.status == "admin");
+            if (Session["admin_status"] as string != "login" && !firstAdmin)
+                filterContext.Result = RedirectToAction("login", "Home");
+        }
+
        
 
         //
