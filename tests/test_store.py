@@ -73,7 +73,7 @@ def store_pages_open():
 @test
 def added_product_shows_in_its_category_with_image():
     assert add_product("HP15", "Hp", "500", "hp15.png")[0] == "/Admin"
-    add_product("XPS13", "Dell", "900", "xps13.png")
+    add_product("XPS13", "Dell", "900", "photos/xps13.png")
     assert "get_record1?name=XPS13" in Browser().get("/Laptop/index1", category_name="Dell")[1]
     page = Browser().get("/Laptop/get_record1", name="XPS13")[1]
     assert '<img src="/images/xps13.png"' in page and "XPS13 spec" in page and "Rating: 0" in page, page

@@ -158,11 +158,12 @@ namespace MvcApplication2.Controllers
                 {
 
                     HttpPostedFileBase file = Request.Files[i];
-                    file.SaveAs(Server.MapPath("~/images/" + file.FileName));
-                    list.Add(file.FileName);
+                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    file.SaveAs(Server.MapPath("~/images/" + fileName));
+                    list.Add(fileName);
                     
 
-                    p.image = file.FileName;
+                    p.image = fileName;
                 }
                 p.status = "available";
                 p.rating = 0;
