@@ -1,6 +1,6 @@
 # Drives the started store over HTTP as a browser does, one cookie jar a user, on a fresh database.
 # Prints "N passed, N failed" and exits non-zero on a failure.
-import http.cookiejar, os, sys, traceback, urllib.parse, urllib.request
+import http.cookiejar, os, sqlite3, sys, traceback, urllib.parse, urllib.request
 
 BASE = "http://127.0.0.1:" + os.environ.get("PORT", "8090")
 tests = []
@@ -156,7 +156,9 @@ def dashboard_links_every_page():
 @test
 def customer_signup_login_and_wrong_password():
     user = Browser()
-    user.post("/Home/sign", fname="Ann", lname="ann1", email="ann@x.org", password="pw")
+    user.post("/Home/sign", fname="Ann", lname="ann1", email="ann@x.org", password="pw", status="admin")
+    database = sqlite3.connect(os.environ["ROOT"] + "/App_Data/laptopstore.db")
+    assert database.execute("select password from logins where email = 'ann@x.org'").fetchone()[0] != "pw"
     assert user.post("/Home/login1", email="ann@x.org", password="bad")[0] == "/Home/login"
     assert user.post("/Home/login1", email="ann@x.org", password="pw")[0] == "/Order/cart"
 

@@ -101,7 +101,7 @@ namespace MvcApplication2.Controllers
             
             try
             {
-                l = db.logins.Where(x => x.email == email).Where(y => y.password == password).First();
+                l = db.logins.Where(x => x.email == email).AsEnumerable().Where(y => PasswordHash.Verify(password, y.password)).First();
 
                 if (l.status.Equals("admin"))
                 {

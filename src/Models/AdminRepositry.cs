@@ -50,6 +50,7 @@ namespace MvcApplication2.Models
         public bool signup(login l)
         {
             l.status = "admin";
+            l.password = PasswordHash.Hash(l.password);
             db.logins.Add(l);
             return db.SaveChanges() == 1;
         }

@@ -28,6 +28,7 @@ namespace MvcApplication2.Models
 
         public void save(login l)
         {
+            l.password = PasswordHash.Hash(l.password);
             db.logins.Add(l);
             db.SaveChanges();
         }
