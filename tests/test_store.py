@@ -175,8 +175,12 @@ def login_after_product_page_orders_it():
     user.get("/Laptop/get_record1", name="XPS13")
     path, page = user.post("/Home/login1", email="ann@x.org", password="pw")
     assert path == "/Order/cart" and "XPS13 1 900 pending" in page, page
+    other = Browser()
+    other.post("/Home/sign", fname="Ben", lname="ben1", email="ben@x.org", password="pw")
+    other.get("/Laptop/get_record1", name="HP15")
+    other.post("/Home/login1", email="ben@x.org", password="pw")
     page = admin.get("/Admin/Neworders")[1]
-    assert "XPS13 1 900 pending" in page and "Customer: Ann ann1" in page, page
+    assert "XPS13 1 900 pending" in page and "Customer: Ann ann1" in page and "Customer: Ben ben1" in page, page
 
 
 @test

@@ -301,12 +301,14 @@ namespace MvcApplication2.Controllers
                          select x;
 
             
+            List<login> customers = new List<login>();
+            ViewBag.customer_name = customers;
             foreach (var o1 in first3)
             {
                 var first2 = from x in db.logins
                              where x.Id == o1.cid
                              select x;
-                ViewBag.customer_name = first2.ToList();
+                customers.AddRange(first2.ToList());
                 
             }
 
