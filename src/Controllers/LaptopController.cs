@@ -25,7 +25,9 @@ namespace MvcApplication2.Controllers
             ViewBag.lprice = price;
             laptopstoreEntities Entity = new laptopstoreEntities();
             product query = new product();
-            query = Entity.products.First(x => x.name.Equals(name));
+            query = Entity.products.FirstOrDefault(x => x.name.Equals(name));
+            if (query == null)
+                return HttpNotFound();
             ViewBag.specs = query.specification;
             TempData["laptopname"] = name;
             TempData.Keep("laptopname");
@@ -51,7 +53,9 @@ namespace MvcApplication2.Controllers
             laptopstoreEntities Entity = new laptopstoreEntities();
             ViewBag.category = Entity.categories.Select(x => x).ToList();
             product query = new product();
-            query = Entity.products.First(x => x.name.Equals(name));
+            query = Entity.products.FirstOrDefault(x => x.name.Equals(name));
+            if (query == null)
+                return HttpNotFound();
             ViewBag.specs = query.specification;
             Session["laptopname"] = name;
             Session["Rating"] = query.ratecount == 0 ? 0 : query.rating / query.ratecount;
