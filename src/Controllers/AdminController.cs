@@ -19,8 +19,10 @@ namespace MvcApplication2.Controllers
         // Only a logged-in admin opens the Admin pages; while the store has no admin, the first one may sign up.
         protected override void OnActionExecuting(ActionExecutingContext filterContext)
         {
+            if (Session["admin_status"] as string == "login")
+                return;
             bool firstAdmin = filterContext.ActionDescriptor.ActionName.ToLower().StartsWith("signup") && !new laptopstoreEntities().logins.Any(x => x.status == "admin");
-            if (Session["admin_status"] as string != "login" && !firstAdmin)
+            if (!firstAdmin)
                 filterContext.Result = RedirectToAction("login", "Home");
         }
 
@@ -302,7 +304,6 @@ namespace MvcApplication2.Controllers
 
             
             List<login> customers = new List<login>();
-            ViewBag.customer_name = customers;
             foreach (var o1 in first3)
             {
                 var first2 = from x in db.logins
@@ -311,6 +312,7 @@ namespace MvcApplication2.Controllers
                 customers.AddRange(first2.ToList());
                 
             }
+            ViewBag.customer_name = customers;
 
 
             return View(first3.ToList());
