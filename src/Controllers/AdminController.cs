@@ -298,24 +298,24 @@ namespace MvcApplication2.Controllers
         {
 
             laptopstoreEntities db = new laptopstoreEntities();
-            var first3 = from x in db.orders
-                         where x.date ==DateTime.Today
-                         select x;
+            var todaysOrders = from x in db.orders
+                               where x.date ==DateTime.Today
+                               select x;
 
             
             List<login> customers = new List<login>();
-            foreach (var o1 in first3)
+            foreach (var o1 in todaysOrders)
             {
-                var first2 = from x in db.logins
-                             where x.Id == o1.cid
-                             select x;
-                customers.AddRange(first2.ToList());
+                var customer = from x in db.logins
+                               where x.Id == o1.cid
+                               select x;
+                customers.AddRange(customer.ToList());
                 
             }
             ViewBag.customer_name = customers;
 
 
-            return View(first3.ToList());
+            return View(todaysOrders.ToList());
         }
 
         //

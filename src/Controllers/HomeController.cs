@@ -192,9 +192,9 @@ namespace MvcApplication2.Controllers
 
                 int count = list.Count();
                 var db = new laptopstoreEntities();
-                var first1 = from x in db.categories
-                             select x;
-                ViewBag.category = first1.ToList();
+                var categories = from x in db.categories
+                                 select x;
+                ViewBag.category = categories.ToList();
                if(count==0)
                 {
                     return RedirectToAction("search1", "Home");
