@@ -254,7 +254,7 @@ namespace MvcApplication2.Controllers
             category c = new category();
             try
             {
-                c = ad.Update_caetgory1(id);
+                c = ad.Update_category1(id);
             }
             catch (Exception e)
             {

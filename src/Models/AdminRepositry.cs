@@ -15,7 +15,7 @@ namespace MvcApplication2.Models
         void Add_category(category c);
         void Delete_category(int id);
         List<category> Update_category();
-        category Update_caetgory1(int id);
+        category Update_category1(int id);
         void Update_category2(category c);
         List<category> View_category();
         List<contact> Newcomments();
@@ -69,7 +69,7 @@ namespace MvcApplication2.Models
 
         public void Delete_category(int id)
         {
-            db.categories.Remove(Update_caetgory1(id));
+            db.categories.Remove(Update_category1(id));
             db.SaveChanges();
         }
 
@@ -78,7 +78,7 @@ namespace MvcApplication2.Models
             return db.categories.ToList();
         }
 
-        public category Update_caetgory1(int id)
+        public category Update_category1(int id)
         {
             return db.categories.First(x => x.catId == id);
         }
