@@ -152,7 +152,6 @@ namespace MvcApplication2.Controllers
         [HttpPost]
         public ActionResult add(product p)
         {
-            List<string> list = new List<string>();
             try 
 	        {
                 
@@ -162,7 +161,6 @@ namespace MvcApplication2.Controllers
                     HttpPostedFileBase file = Request.Files[i];
                     string fileName = System.IO.Path.GetFileName(file.FileName);
                     file.SaveAs(Server.MapPath("~/images/" + fileName));
-                    list.Add(fileName);
                     
 
                     p.image = fileName;
@@ -221,7 +219,6 @@ namespace MvcApplication2.Controllers
         public ActionResult delete_category(string catId)
         {
             int id = int.Parse(catId);
-            category c = new category();
             try 
 	        {	        
                   ad.Delete_category(id);
@@ -324,7 +321,7 @@ namespace MvcApplication2.Controllers
         public ActionResult Newcomments()
         {
             List<contact> cc = ad.Newcomments();
-            return View(cc.ToList());
+            return View(cc);
         }
         public ActionResult Profile1()
         {

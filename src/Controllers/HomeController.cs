@@ -76,7 +76,7 @@ namespace MvcApplication2.Controllers
 
             List<category> cat = laptop.login_signup();
             
-            ViewBag.category = cat.ToList();
+            ViewBag.category = cat;
             return View();
         }
 
@@ -132,8 +132,7 @@ namespace MvcApplication2.Controllers
                         return RedirectToAction("cart", "Order");
                     }
 
-                    product p = new product();
-                    p = db.products.First(x => x.name == prod_name);
+                    product p = db.products.First(x => x.name == prod_name);
 
                     order o = new order();
                     o.cid = l.Id;
@@ -200,7 +199,7 @@ namespace MvcApplication2.Controllers
                     return RedirectToAction("search1", "Home");
                         
                 }
-                return View(list.ToList());
+                return View(list);
 	        }
 	        catch (Exception e)
 	        {

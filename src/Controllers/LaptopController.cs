@@ -24,8 +24,7 @@ namespace MvcApplication2.Controllers
             ViewBag.lgen = gen;
             ViewBag.lprice = price;
             laptopstoreEntities Entity = new laptopstoreEntities();
-            product query = new product();
-            query = Entity.products.FirstOrDefault(x => x.name.Equals(name));
+            product query = Entity.products.FirstOrDefault(x => x.name.Equals(name));
             if (query == null)
                 return HttpNotFound();
             ViewBag.specs = query.specification;
@@ -37,10 +36,9 @@ namespace MvcApplication2.Controllers
         public ActionResult Rating(string rating)
         {
             int r = int.Parse(rating);
-            product query = new product();
             laptopstoreEntities laptopDB = new laptopstoreEntities();
             String productName = Session["laptopname"] as string;
-            query = laptopDB.products.First(x => x.name == productName);
+            product query = laptopDB.products.First(x => x.name == productName);
             query.ratecount = query.ratecount + 1;
             query.rating = query.rating + r;
             laptopDB.Entry(query).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
@@ -52,8 +50,7 @@ namespace MvcApplication2.Controllers
             ViewBag.name = name;
             laptopstoreEntities Entity = new laptopstoreEntities();
             ViewBag.category = Entity.categories.Select(x => x).ToList();
-            product query = new product();
-            query = Entity.products.FirstOrDefault(x => x.name.Equals(name));
+            product query = Entity.products.FirstOrDefault(x => x.name.Equals(name));
             if (query == null)
                 return HttpNotFound();
             ViewBag.specs = query.specification;
