@@ -11,7 +11,7 @@ namespace MvcApplication2.Controllers
     {
         IAdminRepositry ad;
 
-        public AdminController(IAdminRepositry ar) // controller contructor injunction
+        public AdminController(IAdminRepositry ar) // controller constructor injection
         {
             ad = ar;
         }
@@ -37,7 +37,7 @@ namespace MvcApplication2.Controllers
 
         //product
         //
-        // GET: /Admin/add
+        // GET: /Admin/add_product
         public ActionResult add_product()
         {
             return View();
@@ -80,7 +80,7 @@ namespace MvcApplication2.Controllers
 
 
         //
-        // GET: /Admin/delete_product
+        // GET: /Admin/dalete_product
         public ActionResult dalete_product()
         {
             return View();
@@ -89,7 +89,7 @@ namespace MvcApplication2.Controllers
 
 
         //
-        // GET: /Admin/delete_product1
+        // GET: /Admin/dalete_product1
 
         public ActionResult dalete_product1(string pId)
         {
@@ -116,7 +116,7 @@ namespace MvcApplication2.Controllers
         }
 
         //
-        // Update: /Admin/signup1
+        // GET: /Admin/signup1
 
         public ActionResult signup1(login l)
         {
@@ -180,7 +180,7 @@ namespace MvcApplication2.Controllers
 
 
         //
-        // GET: /Admin/Category
+        // GET: /Admin/category1
         public ActionResult category1()
         {            
             return View();
@@ -205,7 +205,7 @@ namespace MvcApplication2.Controllers
 
 
         //
-        // GET: /Admin/delete_cat_form
+        // GET: /Admin/delete_cat
 
         public ActionResult delete_cat()
         {
@@ -214,7 +214,7 @@ namespace MvcApplication2.Controllers
 
 
         //
-        // GET: /Admin/delete_cat
+        // GET: /Admin/delete_category
 
         public ActionResult delete_category(string catId)
         {
@@ -232,7 +232,7 @@ namespace MvcApplication2.Controllers
 
 
         //
-        // GET: /Admin/update_cateory
+        // GET: /Admin/u_category
 
         public ActionResult u_category()
         {
@@ -289,7 +289,7 @@ namespace MvcApplication2.Controllers
         }
 
         //
-        // GET: /Admin/New order
+        // GET: /Admin/Neworders
 
         public ActionResult Neworders()
         {
@@ -316,7 +316,7 @@ namespace MvcApplication2.Controllers
         }
 
         //
-        // GET: /Admin/New Comments
+        // GET: /Admin/Newcomments
 
         public ActionResult Newcomments()
         {

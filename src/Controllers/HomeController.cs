@@ -12,7 +12,7 @@ namespace MvcApplication2.Controllers
     {
         // GET: /Home/
         Ilaptopmodel laptop;
-        public HomeController ( Ilaptopmodel l1)  // controller contructor injunction
+        public HomeController ( Ilaptopmodel l1)  // controller constructor injection
         {
             laptop = l1;
 
