@@ -295,9 +295,9 @@ namespace MvcApplication2.Controllers
         {
 
             laptopstoreEntities db = new laptopstoreEntities();
-            var todaysOrders = from x in db.orders
-                               where x.date ==DateTime.Today
-                               select x;
+            var todaysOrders = (from x in db.orders
+                                where x.date ==DateTime.Today
+                                select x).ToList();
 
             
             List<login> customers = new List<login>();
@@ -312,7 +312,7 @@ namespace MvcApplication2.Controllers
             ViewBag.customer_name = customers;
 
 
-            return View(todaysOrders.ToList());
+            return View(todaysOrders);
         }
 
         //
